@@ -33,7 +33,7 @@ public class Mouvement : MonoBehaviour
         this.initPos = false;
         try
         {
-            if (this.GetComponent<Overworld_AI>().MouvementType != MouvementTypeOverworld.ToDest)
+            if (this.GetComponent<Overworld_AI>().MouvementType != Overworld_AI.EnumMouvement.LinearPatrol)
                 return;
             this.Rotate3D(this.GetComponent<Overworld_AI>().ListLinearMove[0]);
         }

@@ -61,16 +61,19 @@ namespace UnityEngine
         static List<Behaviour> Behaviours() { return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().Where(Running).ToList(); }
         static bool Running(Behaviour b) { return !b.destroyed && b.awoken && b.isEnabled && b.gameObject.activeInHierarchy; }
 
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         static void Call(Component c, string message)
         {
-            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            if (!messages.TryGetValue((c.GetType(), message), out MethodInfo m))
             {
-                MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m == null) continue;
-                try { m.Invoke(c, null); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-                return;
+                for (Type t = c.GetType(); m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                messages[(c.GetType(), message)] = m;
             }
+            if (m == null) return;
+            try { m.Invoke(c, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         static IEnumerable<GameObject> Hierarchy(GameObject g) { return new[] { g }.Concat(g.transform.children.ToList().SelectMany(t => Hierarchy(t.gameObject))); }

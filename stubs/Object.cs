@@ -25,7 +25,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Engine.Instantiate(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return Engine.Instantiate(original, null, null); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Live().SelectMany(g => g.components).OfType<T>().Where(c => c).ToArray(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => c).ToArray(); }
     }
 
     public sealed class GameObject : Object

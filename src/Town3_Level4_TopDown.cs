@@ -31,11 +31,11 @@ public class Town3_Level4_TopDown : MonoBehaviour
         {
             // Each pass starts the next coroutine before ending, so the flashing never stops on
             // its own; it only ends when this object is destroyed or deactivated.
-            StartCoroutine(DelayFlash(new Color(0.0f, 0.0f, 0.0f, 0.2f), false));
+            StartCoroutine(DelayFlash(new Color(0.5f,0.0f,0.0f,0.2f), false));
         }
         else
         {
-            StartCoroutine(DelayFlash(new Color(0.5f,0.0f,0.0f,0.2f),true));
+            StartCoroutine(DelayFlash(new Color(0.0f, 0.0f, 0.0f, 0.2f),true));
         }
     }
     

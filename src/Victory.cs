@@ -94,7 +94,7 @@ public class Victory : MonoBehaviour {
 		}
 
 		float cptPitch = 1;
-		// Counts up by 2, so the last number shown can pass Mood by one.
+		// Counts up by 2, so the exact Mood is written afterwards.
 		while(cpt_mood<=accesGameplay.accesPlayer.Mood)
 		{
 			moodScoreText.text = cpt_mood.ToString();
@@ -103,7 +103,7 @@ public class Victory : MonoBehaviour {
 			SoundManager.Play("Draw",Camera.main.gameObject,cptPitch);
 			cpt_mood+=2;
 		}
-		moodScoreText.text = cpt_mood.ToString();
+		moodScoreText.text = accesGameplay.accesPlayer.Mood.ToString();
 		yield return new WaitForSeconds(0.5f);
 
 		cptPitch = 1;

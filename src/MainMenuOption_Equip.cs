@@ -9,14 +9,14 @@ public class MainMenuOption_Equip : MonoBehaviour {
 	[SerializeField] Player_Script accesPlayer;
 
 	/// <summary>
-	/// Adds the first colour of each palette to the owned lists, once each.
+	/// Adds the first colour of each palette to the owned lists and the save, once each.
 	/// </summary>
 	public void FreeSkins()
 	{
-		AddOnce(accesPlayer.Skin, "Skin_" + MathE.ColorToCode(MathE.Skin_Color[0]));
-		AddOnce(accesPlayer.Hair, "Hair_" + MathE.ColorToCode(MathE.Hair_Color[0]));
-		AddOnce(accesPlayer.Shirt, "Shirt_" + MathE.ColorToCode(MathE.Shirt_Color[0]));
-		AddOnce(accesPlayer.Pant, "Pant_" + MathE.ColorToCode(MathE.Pant_Color[0]));
+		AddOnce(accesPlayer.Skin, "Skin", MathE.Skin_Color[0]);
+		AddOnce(accesPlayer.Hair, "Hair", MathE.Hair_Color[0]);
+		AddOnce(accesPlayer.Shirt, "Shirt", MathE.Shirt_Color[0]);
+		AddOnce(accesPlayer.Pant, "Pant", MathE.Pant_Color[0]);
 	}
 
 	/// <summary>
@@ -31,9 +31,13 @@ public class MainMenuOption_Equip : MonoBehaviour {
 		PlayerPrefs.Save();
 	}
 
-	static void AddOnce(List<string> owned, string item)
+	static void AddOnce(List<string> owned, string kind, Color32 color)
 	{
-		if (!owned.Contains(item))
-			owned.Add(item);
+		string item = kind + "_" + MathE.ColorToCode(color);
+		if (owned.Contains(item))
+			return;
+		owned.Add(item);
+		PlayerPrefs.SetString("Equip_" + kind + "_" + (owned.Count - 1), item);
+		PlayerPrefs.SetInt("Equip_" + kind + "_Count", owned.Count);
 	}
 }

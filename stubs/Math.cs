@@ -63,10 +63,11 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 right = this * new Vector3(1, 0, 0), up = this * new Vector3(0, 1, 0), forward = this * new Vector3(0, 0, 1);
-                double ex = Math.Asin(-Math.Max(-1, Math.Min(1, forward.y))), ey, ez = 0;
-                if (Math.Abs(forward.y) < 0.999999) { ey = Math.Atan2(forward.x, forward.z); ez = Math.Atan2(right.y, up.y); }
-                else ey = Math.Atan2(forward.y < 0 ? up.x : -up.x, right.x);
+                double m00 = 1 - 2.0 * (y * y + z * z), m01 = 2.0 * (x * y - w * z), m02 = 2.0 * (x * z + w * y);
+                double m10 = 2.0 * (x * y + w * z), m11 = 1 - 2.0 * (x * x + z * z), m12 = 2.0 * (y * z - w * x), m22 = 1 - 2.0 * (x * x + y * y);
+                double flat = Math.Sqrt(m02 * m02 + m22 * m22), ex = Math.Atan2(-m12, flat), ey, ez = 0;
+                if (flat > 1e-5) { ey = Math.Atan2(m02, m22); ez = Math.Atan2(m10, m11); }
+                else ey = Math.Atan2(m12 < 0 ? m01 : -m01, m00);
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
         }

@@ -23,8 +23,12 @@ public static class Play
 
     public static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 5000 && !done(); i++) Engine.Frame(Program.FrameSeconds);
-        Assert.True(done());
+        for (int i = 0; i < 5000; i++)
+        {
+            if (done()) return;
+            Engine.Frame(Program.FrameSeconds);
+        }
+        Assert.Fail("not reached in 5000 frames");
     }
 
     /// <summary>A level from map rows (as the image shows them), in play.</summary>

@@ -87,7 +87,7 @@ public static class Program
         if (options.ContainsKey("--car"))
         {
             List<Vector2> cells = One("--car", null).Split('/').Select(c => Inside(Cell(c))).ToList();
-            Layout.Car(cells[0], cells.Skip(1).ToList(), options.ContainsKey("--cop"));
+            Layout.Agent("car", cells[0], Overworld_AI.EnumType.Car, Overworld_AI.EnumMouvement.LinearPatrol, cells.Skip(1).ToList()).isACop = options.ContainsKey("--cop");
         }
         if (options.ContainsKey("--collect"))
             Layout.Collectable(Inside(Cell(One("--collect", null))), 0, Collectable.EnumTypeEquip.Shirt);

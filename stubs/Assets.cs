@@ -45,8 +45,10 @@ namespace UnityEngine
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
-        static Store store = new Store();
-        static string file = Path.Combine(Path.GetTempPath(), "playerprefs.json");
+        static string file;
+        static Store store;
+
+        static PlayerPrefs() { path = Path.Combine(Path.GetTempPath(), "playerprefs.json"); }
 
         public static string path
         {

@@ -90,7 +90,6 @@ namespace UnityEngine
         int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
         public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
         public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
-        public void Apply() { }
 
         public bool LoadImage(byte[] data)
         {

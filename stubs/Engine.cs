@@ -168,7 +168,7 @@ namespace UnityEngine
         }
 
         // Copies: serialized fields are copied, references inside the copied hierarchy point at the copies.
-        internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
+        internal static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
             if (source == null) return original;
@@ -181,8 +181,8 @@ namespace UnityEngine
                     foreach (FieldInfo f in Fields(from.GetType())) f.SetValue(pair.Value, CopyValue(f.GetValue(from), map));
                     if (from is Behaviour fb) ((Behaviour)pair.Value).isEnabled = fb.isEnabled;
                 }
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Activate(copy);
             return (T)map[original];
         }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         [SerializeField] Material[] shared = new Material[0];
         bool instanced;
-        public bool enabled = true;
         public Material[] materials
         {
             get
@@ -64,14 +63,12 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class Camera : Behaviour

@@ -5,11 +5,6 @@ using Xunit;
 
 public class WorldTests
 {
-    static void Walk(GameplayManager gm, int fromX, int toX, int y)
-    {
-        for (int x = fromX; x <= toX; x++) gm.Tap(x, y);
-    }
-
     [Fact]
     public void ATrainClosesTheCrossingAndALightGroupSwitches()
     {
@@ -40,7 +35,7 @@ public class WorldTests
             circulation.ListLight.Add(light);
         });
         GridInfo crossing = gm.Grid[4, 0].GetComponent<GridInfo>();
-        Walk(gm, 1, 7, 0);
+        for (int x = 1; x <= 7; x++) gm.Tap(x, 0);
         gm.Go();
         Assert.Same(sprites[0], light.GroupA[0].GetComponent<SpriteRenderer>().sprite);
         Assert.Same(sprites[1], light.GroupB[0].GetComponent<SpriteRenderer>().sprite);

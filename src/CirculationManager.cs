@@ -67,11 +67,11 @@ public class CirculationManager : MonoBehaviour
 		{
 			foreach (GameObject go in ligt.GroupA)
 			{
-				go.GetComponent<SpriteRenderer>().sprite = ligt.LightGroupA ? Lights[0] : Lights[1];
+				go.GetComponent<SpriteRenderer>().sprite = ligt.LightGroupA ? Lights[1] : Lights[0];
 			}
 			foreach (GameObject go in ligt.GroupB)
 			{
-				go.GetComponent<SpriteRenderer>().sprite = !ligt.LightGroupA ? Lights[0] : Lights[1];
+				go.GetComponent<SpriteRenderer>().sprite = !ligt.LightGroupA ? Lights[1] : Lights[0];
 			}
 		}
 	}

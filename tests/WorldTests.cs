@@ -37,8 +37,8 @@ public class WorldTests
         GridInfo crossing = gm.Grid[4, 0].GetComponent<GridInfo>();
         for (int x = 1; x <= 7; x++) gm.Tap(x, 0);
         gm.Go();
-        Assert.Same(sprites[0], light.GroupA[0].GetComponent<SpriteRenderer>().sprite);
-        Assert.Same(sprites[1], light.GroupB[0].GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(sprites[1], light.GroupA[0].GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(sprites[0], light.GroupB[0].GetComponent<SpriteRenderer>().sprite);
         gm.Turns(1);
         Assert.Equal(new Color(1, 156 / 255f, 156 / 255f, 1).ToString(), train.SignalLightGameobject[0].GetComponent<MeshRenderer>().materials[1].color.ToString());
         Assert.Same(sprites[2], light.GroupB[0].GetComponent<SpriteRenderer>().sprite);

@@ -67,10 +67,6 @@ public class GameplayManager : MonoBehaviour {
 			}
 		}
 
-		// Pathfinder walks back along parentMove links, so the last search's links go first.
-		foreach (GameObject g in Grid)
-			if (g != null)
-				g.GetComponent<GridInfo>().parentMove = null;
 		List<Transform> route = GetComponent<Pathfinder>().StartPathFinder(cursor, target);
 		// The route holds the cells between, so a neighbour comes back empty too.
 		bool neighbour = Distance(cursor, target) == 1 && cell.GetComponent<GridInfo>().TileSet != GridInfo.EnumTileset.Blocked;

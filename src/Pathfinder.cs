@@ -18,6 +18,12 @@ public class Pathfinder : MonoBehaviour {
 	/// </summary>
 	public List<Transform> StartPathFinder (Vector2 startingPos, Vector2 endingPos) {
 		List<Transform> Path = new List<Transform>();
+		// The walk-back follows parentMove links, so an earlier search's links go first.
+		foreach (GameObject grid in accesGamePlay.Grid) {
+			if (grid != null) {
+				grid.GetComponent<GridInfo>().parentMove = null;
+			}
+		}
 
 		List<GridInfo> listOpen = new List<GridInfo>();
 		List<GridInfo> listClose = new List<GridInfo>();

@@ -58,6 +58,8 @@ public class LevelTests
         gm.Tap(4, 2);
         gm.Tap(2, 2);
         Assert.Equal(new[] { "x:4/y:1", "x:4/y:2", "x:3/y:2", "x:2/y:2" }, gm.ListMovePlayer.Select(t => t.name));
+        // A search from another start leaves none of the last one's links in its path.
+        Assert.Equal(new[] { "x:4/y:2", "x:3/y:2" }, gm.GetComponent<Pathfinder>().StartPathFinder(new Vector2(4, 1), new Vector2(2, 2)).Select(t => t.name));
         Play.Frames(0.3f);
         Assert.True(gm.Grid[4, 2].GetComponent<SpriteRenderer>().color.a > 0.5f);
         gm.Go();

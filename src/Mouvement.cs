@@ -20,6 +20,8 @@ public class Mouvement : MonoBehaviour
     private bool lerpBool;
     private bool initPos = true;
     private float height = 1f;
+    // The collectable a mover other than the player stands on, put back on the cell when it leaves.
+    private GameObject covered;
 
     public void init()
     {
@@ -109,7 +111,7 @@ public class Mouvement : MonoBehaviour
         try
         {
             if (!this.floating)
-                accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid = (GameObject) null;
+                accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid = this.covered;
             else if ((Object) accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid !=
                      (Object) null && accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid
                          .tag == "Player")
@@ -132,6 +134,7 @@ public class Mouvement : MonoBehaviour
         // move.
         if (!this.floating)
         {
+            this.covered = this.gameObject.CompareTag("Player") ? null : accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>().OnTheGrid;
             accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>().OnTheGrid =
                 this.gameObject;
         }

@@ -67,7 +67,11 @@ public class WorldTests
     {
         string[] rows = { "...#.", ".#.##", "_...." };
         GameplayManager gm = Play.Level(rows, new Vector2(4, 0), new Vector2(2, 2), map =>
-            Layout.Collectable(new Vector2(3, 2), 1, Collectable.EnumTypeEquip.Shirt));
+        {
+            Layout.Collectable(new Vector2(3, 2), 1, Collectable.EnumTypeEquip.Shirt);
+            // A passer-by walks over the shirt and off it before the player comes.
+            Layout.Agent("Human", new Vector2(2, 2), Overworld_AI.EnumType.Human, Overworld_AI.EnumMouvement.LinearPatrol, new[] { new Vector2(3, 2), new Vector2(2, 1) }.ToList());
+        });
         string shirt = "Shirt_" + MathE.ColorToCode(MathE.Shirt_Color[0]);
         Assert.Equal(shirt, Layout.Find(shirt).name);
         gm.Tap(4, 2);

@@ -96,6 +96,8 @@ public class GridManager : MonoBehaviour {
 					
 					else if(MapReader.ApproxColor(transformed,Sidewalk))
 						GridCase.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.SideWalk;
+					else if(MapReader.ApproxColor(transformed,CrossLine))
+						GridCase.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.CrossLine;
 
 					
 				}

@@ -7,7 +7,7 @@ using Xunit;
 public class LevelTests
 {
     // x counts from the right edge, y from the bottom: "#" at column 1 of the middle row is cell 3,1.
-    static readonly string[] Block = { "...#.", ".#.##", "_...." };
+    static readonly string[] Block = { "...#.", ".#=##", "_...." };
 
     [Fact]
     public void ButtonGenerateBuildsTheCellsAndPlayRebuildsTheLevel()
@@ -20,6 +20,7 @@ public class LevelTests
         Assert.DoesNotContain(cells.Cast<Transform>(), t => t.name == "x:3/y:1");
         Assert.Equal(GridInfo.EnumTileset.SideWalk, map.Grid[4, 0].GetComponent<GridInfo>().TileSet);
         Assert.Equal(GridInfo.EnumTileset.Road, map.Grid[0, 0].GetComponent<GridInfo>().TileSet);
+        Assert.Equal(GridInfo.EnumTileset.CrossLine, map.Grid[2, 1].GetComponent<GridInfo>().TileSet);
         Assert.Equal(new Vector2(3, 0), map.Grid[3, 0].GetComponent<GridInfo>().GridPosition);
         Assert.Equal(new Vector3(3, -0.01f, 0), map.Grid[3, 0].transform.position);
         Transform house = Layout.Find("House_3_1").transform.GetChild(0);

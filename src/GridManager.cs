@@ -61,9 +61,9 @@ public class GridManager : MonoBehaviour {
 		{
 			for(int c=0;c<(int)GridSize.y;c++)
 			{
-				// X is mirrored, so cell 0 reads the right-most column. The +50 pixel offset
-				// samples inside the cell only when cells are at least 50 px wide.
-				Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-i-1) * stepX + 50), (int)(c* stepY + 50));
+				// X is mirrored, so cell 0 reads the right-most column. Each cell is sampled at its
+				// centre.
+				Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-i-1) * stepX + stepX / 2), (int)(c* stepY + stepY / 2));
 
 				// Converts to 0-255 bytes with alpha forced to 255, so only RGB is compared.
 				Color32 transformed = new Color32((byte)(m.r * 255), (byte)(m.g * 255), (byte)(m.b * 255),255);

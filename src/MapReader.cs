@@ -29,9 +29,9 @@ public static class MapReader {
 
 	public static Color32 GetPixelColor(int x,int y)
 	{
-		// Same mirrored-X sampling with the +50 offset as the grid builder, so both read the same
+		// Same mirrored-X sampling at the cell's centre as the grid builder, so both read the same
 		// pixels.
-		Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-x-1) * spaceX + 50), (int)(y* spaceY + 50));
+		Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-x-1) * spaceX + spaceX / 2), (int)(y* spaceY + spaceY / 2));
 		Color32 transformed = new Color32((byte)(m.r * 255), (byte)(m.g * 255), (byte)(m.b * 255),255);
 		return transformed;
 	}

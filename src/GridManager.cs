@@ -46,6 +46,7 @@ public class GridManager : MonoBehaviour {
 		//Stock directory AKA void gameObject that will hold the empty map
 		GameObject empty = new GameObject ();
 		GameObject NullGrid = Instantiate (empty,PLACE_MAP_HERE.transform.position,Quaternion.identity) as GameObject;
+		DestroyImmediate (empty);
 		NullGrid.transform.SetParent (PLACE_MAP_HERE,false);
 		NullGrid.transform.localScale = new Vector3 (1, 1, 1);
 		NullGrid.name = "GridNull";

@@ -139,7 +139,7 @@ namespace UnityEngine
             doomed.Clear();
         }
 
-        static void Remove(Object o)
+        internal static void Remove(Object o)
         {
             if (o.destroyed) return;
             if (o is Component c && !(o is Transform))

@@ -87,8 +87,8 @@ public class Rival_AI : MonoBehaviour {
 		// Follows the parent link of the current cell toward the goal.
 		if (accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>().parent != null) {
 			bool canGo = accesMov.MoveTo(accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>().parent.transform, true);
-			// When MoveTo succeeds, the rival then steps to a random open neighbour and
-			// re-searches from its new cell.
+			// MoveTo returns true when the step is refused: the rival then steps to a random open
+			// neighbour and re-searches from its new cell.
 			if (canGo) {
 				List<GridInfo> FreeGrid = findNeighbour(accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>());
 				accesMov.MoveTo(FreeGrid[Random.Range(0, FreeGrid.Count)].transform, true);

@@ -29,13 +29,12 @@ public class GridManager : MonoBehaviour {
 		StocktheMap.AddComponent<MapGrid>();
 
 		accesGameplayManager = Camera.main.GetComponent<GameplayManager>();
-		// Start positions past the grid size are clamped to the size; that is still one past the
-		// last index.
-		if(StartPosPlayer.x > GridSize.x)
-			StartPosPlayer.x = GridSize.x;
+		// Start positions past the grid are clamped to its last row or column.
+		if(StartPosPlayer.x > GridSize.x - 1)
+			StartPosPlayer.x = GridSize.x - 1;
 		
-		if(StartPosPlayer.y > GridSize.y)
-			StartPosPlayer.y = GridSize.y;
+		if(StartPosPlayer.y > GridSize.y - 1)
+			StartPosPlayer.y = GridSize.y - 1;
 
 		StocktheMap.AddComponent<CirculationManager> ();
 

@@ -13,7 +13,7 @@ public class LevelTests
     public void ButtonGenerateBuildsTheCellsAndPlayRebuildsTheLevel()
     {
         Play.NewSave();
-        MapGrid map = Layout.LevelScene(Layout.Map(Block), new Vector2(4, 0), new Vector2(2, 2));
+        MapGrid map = Layout.LevelScene(Layout.Map(Block), new Vector2(5, 0), new Vector2(2, 2));
         Transform cells = map.GridNull.transform;
         Assert.Equal(11, cells.childCount);
         Assert.Contains(cells.Cast<Transform>(), t => t.name == "x:3/y:0" && t.GetChild(0).GetComponent<TextMesh>().text == "3-0");

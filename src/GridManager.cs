@@ -44,7 +44,7 @@ public class GridManager : MonoBehaviour {
 
 		//Stock directory AKA void gameObject that will hold the empty map
 		GameObject empty = new GameObject ();
-		GameObject NullGrid = Instantiate (empty,PLACE_MAP_HERE.transform.position,Quaternion.identity) as GameObject;
+		GameObject NullGrid = Instantiate (empty,PLACE_MAP_HERE.transform.position,Quaternion.identity);
 		DestroyImmediate (empty);
 		NullGrid.transform.SetParent (PLACE_MAP_HERE,false);
 		NullGrid.transform.localScale = new Vector3 (1, 1, 1);
@@ -81,7 +81,7 @@ public class GridManager : MonoBehaviour {
 				{
 					Vector3 pos = new Vector3(i,c,0);
 					//Instanciate et mis en place de la grille
-					GameObject GridCase = Instantiate(GridCasePrefab,pos,Quaternion.identity) as GameObject;
+					GameObject GridCase = Instantiate(GridCasePrefab,pos,Quaternion.identity);
 					GridCase.transform.SetParent(NullGrid.transform,false);
 					GridCase.name = "x:"+i+"/y:"+c;
 					GridCase.transform.GetChild(0).GetComponent<TextMesh>().text = i+"-"+c;
@@ -114,7 +114,7 @@ public class GridManager : MonoBehaviour {
 				// several children.
 				if(transform.name.Contains(spawnObject.ID_name))
 				{
-					GameObject desiredObject = Instantiate(spawnObject.ObjectInst,transform.transform.position,transform.rotation) as GameObject;
+					GameObject desiredObject = Instantiate(spawnObject.ObjectInst,transform.transform.position,transform.rotation);
 					// Parented with world position kept, so the copy stays at the marker's spot.
 					desiredObject.transform.SetParent(transform.transform,true);
 					desiredObject.name = spawnObject.ObjectInst.name;

@@ -20,7 +20,7 @@ public class IconMove : MonoBehaviour
         this.isMoving = true;
         this.positionA = this.transform;
         this.positionB = destination;
-        if ((double) this.positionA.position.x < (double) this.positionB.position.x)
+        if (this.positionA.position.x < this.positionB.position.x)
         {
             this.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -39,7 +39,7 @@ public class IconMove : MonoBehaviour
         // 0.75 means the icon never quite reaches the destination.
         this.t += Time.deltaTime * 4f * MathE.easeInOut(this.t, 1.99f);
         this.transform.position = new Vector3(Mathf.Lerp(this.positionA.position.x, this.positionB.position.x, this.t), this.positionA.position.y, Mathf.Lerp(this.positionA.position.z, this.positionB.position.z, this.t));
-        if ((double) this.t <= 0.75)
+        if (this.t <= 0.75)
             return;
 
         this.isMoving = false;

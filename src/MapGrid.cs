@@ -33,7 +33,7 @@ public class MapGrid : MonoBehaviour {
 
 	void Awake()
 	{
-		GameObject manager = Instantiate(Resources.Load<GameObject>("LevelPack"),transform.position,Quaternion.identity) as GameObject;
+		GameObject manager = Instantiate(Resources.Load<GameObject>("LevelPack"),transform.position,Quaternion.identity);
 		manager.SetActive(true);
 
 		// Grid indices come from each cell's GridPosition, not from child order, so missing cells

@@ -100,7 +100,7 @@ public class Mouvement : MonoBehaviour
             return true;
         if (RotateAround)
         {
-            if ((Object) this.gameObject.GetComponent<SpriteRenderer>() != (Object) null)
+            if (this.gameObject.GetComponent<SpriteRenderer>() != null)
                 this.Rotate2D(gridPosition);
             else
                 this.Rotate3D(gridPosition);
@@ -112,8 +112,8 @@ public class Mouvement : MonoBehaviour
         {
             if (!this.floating)
                 accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid = this.covered;
-            else if ((Object) accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid !=
-                     (Object) null && accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid
+            else if (accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid !=
+                     null && accesGamePlay.Grid[(int) this.Pos.x, (int) this.Pos.y].GetComponent<GridInfo>().OnTheGrid
                          .tag == "Player")
             {
                 // A floater still over the player triggers the hover effect and stays in place
@@ -124,7 +124,7 @@ public class Mouvement : MonoBehaviour
         }
         catch
         {
-            Debug.Log((object) (this.gameObject.name + " is bugged"));
+            Debug.Log(this.gameObject.name + " is bugged");
         }
 
         this.Pos.x = gridPosition.x;
@@ -138,8 +138,8 @@ public class Mouvement : MonoBehaviour
             accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>().OnTheGrid =
                 this.gameObject;
         }
-        else if ((Object) accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>()
-                     .OnTheGrid != (Object) null && accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y]
+        else if (accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>()
+                     .OnTheGrid != null && accesGamePlay.Grid[(int) gridPosition.x, (int) gridPosition.y]
                      .GetComponent<GridInfo>().OnTheGrid.tag == "Player")
             this.Hover();
         
@@ -189,7 +189,7 @@ public class Mouvement : MonoBehaviour
     {
         this.lerpRotA = this.transform.eulerAngles.y;
         this.lerpRotB = angle;
-        if ((double) this.lerpRotA == (double) this.lerpRotB)
+        if (this.lerpRotA == this.lerpRotB)
             return;
         this.lerpDegre = 0.0f;
         this.lerpBool = true;
@@ -214,10 +214,9 @@ public class Mouvement : MonoBehaviour
         while (i > 0)
         {
             SoundManager.Play("Alarm", Camera.main.gameObject);
-            this.accesGamePlay.FlashScreen(
-                (Color) new Color32(byte.MaxValue, (byte) 0, (byte) 0, (byte) 100));
+            this.accesGamePlay.FlashScreen(new Color32(255, 0, 0, 100));
             this.accesGamePlay.ChangeMood(-5);
-            yield return (object) new WaitForSeconds(0.3f);
+            yield return new WaitForSeconds(0.3f);
             int num;
             i = num = i - 1;
         }
@@ -230,7 +229,7 @@ public class Mouvement : MonoBehaviour
     private void AlienUFO()
     {
         accesGamePlay.WaitButton();
-        accesGamePlay.FlashScreen((Color) new Color32((byte) 0, (byte) 200, (byte) 200, (byte) 60));
+        accesGamePlay.FlashScreen(new Color32(0, 200, 200, 60));
         accesGamePlay.ChangeMood(-10);
         SoundManager.Play("SpinUFO", Camera.main.gameObject);
         this.FreezeTurn = 10;
@@ -238,7 +237,7 @@ public class Mouvement : MonoBehaviour
         this.accesGamePlay.accesMouvementPlayer.FreezeTurn = count;
         this.accesGamePlay.ListMovePlayer.Add(this.accesGamePlay.GridTest(this.accesGamePlay.accesMouvementPlayer.Pos.x, this.accesGamePlay.accesMouvementPlayer.Pos.y).transform);
         this.accesGamePlay.MakePlayerSpin(2f);
-        Debug.Log((object) (this.accesGamePlay.ListMovePlayer.Count.ToString() + " final"));
+        Debug.Log(this.accesGamePlay.ListMovePlayer.Count.ToString() + " final");
         // Turned back on by MoveTo when the UFO's last freeze turn is spent.
         this.transform.GetChild(1).gameObject.SetActive(false);
     }
@@ -250,26 +249,26 @@ public class Mouvement : MonoBehaviour
     public void Rotate3D(Vector2 gridPos)
     {
         this.ApproxEuler();
-        if ((double) this.Pos.x > (double) gridPos.x)
+        if (this.Pos.x > gridPos.x)
         {
             if (this.Direction == Mouvement.EnumDirection.Left)
                 return;
             // From 270, turning to 360 instead of 0 takes the 90-degree path, since Lerp does not
             // wrap.
-            if ((double) this.transform.eulerAngles.y == 270.0)
+            if (this.transform.eulerAngles.y == 270.0)
                 this.Rotate3D(360f);
             else
                 this.Rotate3D(0.0f);
             this.Direction = Mouvement.EnumDirection.Left;
         }
-        else if ((double) this.Pos.x < (double) gridPos.x)
+        else if (this.Pos.x < gridPos.x)
         {
             if (this.Direction == Mouvement.EnumDirection.Right)
                 return;
             this.Rotate3D(180f);
             this.Direction = Mouvement.EnumDirection.Right;
         }
-        else if ((double) this.Pos.y > (double) gridPos.y)
+        else if (this.Pos.y > gridPos.y)
         {
             if (this.Direction == Mouvement.EnumDirection.Up)
                 return;
@@ -278,10 +277,10 @@ public class Mouvement : MonoBehaviour
         }
         else
         {
-            if ((double) this.Pos.y >= (double) gridPos.y || this.Direction == Mouvement.EnumDirection.Down)
+            if (this.Pos.y >= gridPos.y || this.Direction == Mouvement.EnumDirection.Down)
                 return;
             // From about 0, turning to -90 avoids a 270-degree sweep.
-            if ((double) this.transform.eulerAngles.y >= -1.0 && (double) this.transform.eulerAngles.y <= 1.0)
+            if (this.transform.eulerAngles.y >= -1.0 && this.transform.eulerAngles.y <= 1.0)
                 this.Rotate3D(-90f);
             else
                 this.Rotate3D(270f);
@@ -303,43 +302,43 @@ public class Mouvement : MonoBehaviour
             switch ((int) Camera.main.transform.parent.eulerAngles.y)
             {
                 case 45:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                         flag = false;
-                    else if ((double) this.Pos.x < (double) gridPos.x)
+                    else if (this.Pos.x < gridPos.x)
                         flag = true;
-                    else if ((double) this.Pos.y > (double) gridPos.y)
+                    else if (this.Pos.y > gridPos.y)
                         flag = false;
-                    else if ((double) this.Pos.y < (double) gridPos.y)
+                    else if (this.Pos.y < gridPos.y)
                         flag = true;
                     break;
                 case 135:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                         flag = true;
-                    else if ((double) this.Pos.x < (double) gridPos.x)
+                    else if (this.Pos.x < gridPos.x)
                         flag = false;
-                    else if ((double) this.Pos.y > (double) gridPos.y)
+                    else if (this.Pos.y > gridPos.y)
                         flag = false;
-                    else if ((double) this.Pos.y < (double) gridPos.y)
+                    else if (this.Pos.y < gridPos.y)
                         flag = true;
                     break;
                 case 225:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                         flag = true;
-                    else if ((double) this.Pos.x < (double) gridPos.x)
+                    else if (this.Pos.x < gridPos.x)
                         flag = false;
-                    else if ((double) this.Pos.y > (double) gridPos.y)
+                    else if (this.Pos.y > gridPos.y)
                         flag = true;
-                    else if ((double) this.Pos.y < (double) gridPos.y)
+                    else if (this.Pos.y < gridPos.y)
                         flag = false;
                     break;
                 case 315:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                         flag = false;
-                    else if ((double) this.Pos.x < (double) gridPos.x)
+                    else if (this.Pos.x < gridPos.x)
                         flag = true;
-                    else if ((double) this.Pos.y > (double) gridPos.y)
+                    else if (this.Pos.y > gridPos.y)
                         flag = true;
-                    else if ((double) this.Pos.y < (double) gridPos.y)
+                    else if (this.Pos.y < gridPos.y)
                         flag = false;
                     break;
             }
@@ -354,25 +353,25 @@ public class Mouvement : MonoBehaviour
             switch ((int) Camera.main.transform.parent.eulerAngles.y)
             {
                 case 45:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.x < (double) gridPos.x)
+                    if (this.Pos.x < gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.y > (double) gridPos.y)
+                    if (this.Pos.y > gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.y < (double) gridPos.y)
+                    if (this.Pos.y < gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
@@ -380,25 +379,25 @@ public class Mouvement : MonoBehaviour
 
                     break;
                 case 135:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.x < (double) gridPos.x)
+                    if (this.Pos.x < gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.y > (double) gridPos.y)
+                    if (this.Pos.y > gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.y < (double) gridPos.y)
+                    if (this.Pos.y < gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
@@ -406,25 +405,25 @@ public class Mouvement : MonoBehaviour
 
                     break;
                 case 225:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.x < (double) gridPos.x)
+                    if (this.Pos.x < gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.y > (double) gridPos.y)
+                    if (this.Pos.y > gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.y < (double) gridPos.y)
+                    if (this.Pos.y < gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
@@ -432,25 +431,25 @@ public class Mouvement : MonoBehaviour
 
                     break;
                 case 315:
-                    if ((double) this.Pos.x > (double) gridPos.x)
+                    if (this.Pos.x > gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
                     }
 
-                    if ((double) this.Pos.x < (double) gridPos.x)
+                    if (this.Pos.x < gridPos.x)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.y > (double) gridPos.y)
+                    if (this.Pos.y > gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = true;
                         break;
                     }
 
-                    if ((double) this.Pos.y < (double) gridPos.y)
+                    if (this.Pos.y < gridPos.y)
                     {
                         this.GetComponent<SpriteRenderer>().flipX = false;
                         break;
@@ -474,17 +473,17 @@ public class Mouvement : MonoBehaviour
             this.transform.position = new Vector3(Mathf.Lerp(this.PositionStart.position.x, this.PositionEnd.position.x, this.t * MathE.easeInOut(this.t, 1.99f)), this.transform.position.y, Mathf.Lerp(this.PositionStart.position.z, this.PositionEnd.position.z, this.t * MathE.easeInOut(this.t, 1.99f)));
             if (this.gameObject.CompareTag("car"))
                 this.transform.localScale = new Vector3(MathE.stretch(this.t * 2f, 0.25f), 1f, 1f);
-            if ((double) this.t >= 1.0)
+            if (this.t >= 1.0)
                 this.isMoving = false;
         }
-        if ((Object) this.GetComponent<SpriteRenderer>() != (Object) null)
+        if (this.GetComponent<SpriteRenderer>() != null)
             this.transform.eulerAngles = new Vector3(0.0f, Camera.main.transform.parent.eulerAngles.y, 0.0f);
         if (!this.lerpBool)
             return;
         // Turn speed grows with progress; clamping at 1 and rounding the yaw keeps later
         // exact-angle checks like 270 working.
         this.lerpDegre += Time.deltaTime * 7.5f * MathE.easeInOut(this.lerpDegre, 1.75f);
-        if ((double) this.lerpDegre >= 1.0)
+        if (this.lerpDegre >= 1.0)
         {
             this.lerpBool = false;
             this.ApproxEuler();
@@ -507,7 +506,7 @@ public class Mouvement : MonoBehaviour
         if (this.gameObject.CompareTag("Player"))
             return;
         GameObject gameObject = this.accesGamePlay.GridTest(this.Pos.x, this.Pos.y);
-        if ((Object) gameObject == (Object) null || !gameObject.GetComponent<GridInfo>().isAStop)
+        if (gameObject == null || !gameObject.GetComponent<GridInfo>().isAStop)
             return;
         ++this.FreezeTurn;
     }

@@ -153,7 +153,7 @@ public class Player_Script : MonoBehaviour {
 			return;
 		}
 		// The prefab must sit at Resources/Equip/<piece>/<name>.
-		GameObject equiped = Instantiate (Resources.Load<GameObject> ("Equip/" + piece + "/" + currentEquip), TransformParent.transform.position, Quaternion.identity) as GameObject;
+		GameObject equiped = Instantiate (Resources.Load<GameObject> ("Equip/" + piece + "/" + currentEquip), TransformParent.transform.position, Quaternion.identity);
 
 		equiped.transform.SetParent (TransformParent.transform, true);
 		equiped.transform.localPosition = new Vector3 (0.0f, 0.0f, 0.0f);

@@ -10,10 +10,6 @@ public class IconMove : MonoBehaviour
     private float t;
     private bool isMoving;
 
-    public IconMove()
-    {
-    }
-
     public void MoveTo(Transform destination)
     {
         this.t = 0.0f;

@@ -351,8 +351,6 @@ public static class Language
     /// </summary>
     public static string[] GetHelp(int TownID, int LevelID)
     {
-        string str = string.Empty;
-
         string[] tx = new string[0];
 
         switch(TownID)

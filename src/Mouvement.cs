@@ -171,7 +171,6 @@ public class Mouvement : MonoBehaviour
             SoundManager.Play("UFO Engine", this.gameObject);
         if (this.gameObject.CompareTag("Player"))
         {
-            GridInfo component = this.accesGamePlay.GridTest(this.Pos.x, this.Pos.y).GetComponent<GridInfo>();
             SoundManager.Play("Step", this.gameObject);
         }
         else
@@ -217,8 +216,7 @@ public class Mouvement : MonoBehaviour
             this.accesGamePlay.FlashScreen(new Color32(255, 0, 0, 100));
             this.accesGamePlay.ChangeMood(-5);
             yield return new WaitForSeconds(0.3f);
-            int num;
-            i = num = i - 1;
+            --i;
         }
     }
 
@@ -233,8 +231,7 @@ public class Mouvement : MonoBehaviour
         accesGamePlay.ChangeMood(-10);
         SoundManager.Play("SpinUFO", Camera.main.gameObject);
         this.FreezeTurn = 10;
-        int count = 5;
-        this.accesGamePlay.accesMouvementPlayer.FreezeTurn = count;
+        this.accesGamePlay.accesMouvementPlayer.FreezeTurn = 5;
         this.accesGamePlay.ListMovePlayer.Add(this.accesGamePlay.GridTest(this.accesGamePlay.accesMouvementPlayer.Pos.x, this.accesGamePlay.accesMouvementPlayer.Pos.y).transform);
         this.accesGamePlay.MakePlayerSpin(2f);
         Debug.Log(this.accesGamePlay.ListMovePlayer.Count.ToString() + " final");

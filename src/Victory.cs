@@ -116,9 +116,7 @@ public class Victory : MonoBehaviour {
 			SoundManager.Play("Draw",Camera.main.gameObject,cptPitch);
 			cpt_turn+=2;
 		}
-		string score = accesGameplay.Turn.ToString();
-
-		timeScoreText.text = score;
+		timeScoreText.text = accesGameplay.Turn.ToString();
 		yield return new WaitForSeconds(0.5f);
 
 		LabelFinalTips.SetActive(true);

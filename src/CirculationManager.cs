@@ -222,14 +222,14 @@ public class CirculationManager : MonoBehaviour
 				foreach (Vector2 gd in ligt.GridGroupB)
 				{
 					GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
-					// Casts the enum by value: tiles of the group that just turned off get value
-					// 1, tiles of the group now on get 0.
-					ggi.TileSet = (GridInfo.EnumTileset)(!ligt.LightGroupA ? 0 : 1);
+					// Tiles of the group now showing Lights[1] turn Grass, so cars stop there;
+					// the other group's tiles go back to Road.
+					ggi.TileSet = !ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
 				}
 				foreach (Vector2 gd in ligt.GridGroupA)
 				{
 					GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
-					ggi.TileSet = (GridInfo.EnumTileset)(ligt.LightGroupA ? 0 : 1);
+					ggi.TileSet = ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
 				}
 			}
 		}

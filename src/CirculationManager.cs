@@ -101,10 +101,10 @@ public class CirculationManager : MonoBehaviour
 					train.BlockPath = true;
 					foreach (Vector2 trblock in train.GridToBlock)
 					{
-						GameObject AA = accessGamePlay.GridTest(trblock.x, trblock.y);
-						if (AA != null)
+						GameObject cell = accessGamePlay.GridTest(trblock.x, trblock.y);
+						if (cell != null)
 						{
-							AA.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Blocked;
+							cell.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Blocked;
 						}
 					}
 				}
@@ -124,10 +124,10 @@ public class CirculationManager : MonoBehaviour
 					}
 					foreach (Vector2 trblock in train.GridToBlock)
 					{
-						GameObject AA = accessGamePlay.GridTest(trblock.x, trblock.y);
-						if (AA != null)
+						GameObject cell = accessGamePlay.GridTest(trblock.x, trblock.y);
+						if (cell != null)
 						{
-							AA.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Grass;
+							cell.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Grass;
 						}
 					}
 					train.OpenLightWarning = true;
@@ -155,10 +155,10 @@ public class CirculationManager : MonoBehaviour
 				}
 				foreach (Vector2 trblock in train.GridToBlock)
 				{
-					GameObject AA = accessGamePlay.GridTest(trblock.x, trblock.y);
-					if (AA != null)
+					GameObject cell = accessGamePlay.GridTest(trblock.x, trblock.y);
+					if (cell != null)
 					{
-						AA.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Road;
+						cell.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Road;
 					}
 				}
 			}
@@ -181,8 +181,8 @@ public class CirculationManager : MonoBehaviour
 					{
 						// Unlike the train loops, a tile missing from the grid here is not checked
 						// for null.
-						GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
-						ggi.TileSet = GridInfo.EnumTileset.Grass;
+						GridInfo cell = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
+						cell.TileSet = GridInfo.EnumTileset.Grass;
 					}
 				}
 				else
@@ -193,8 +193,8 @@ public class CirculationManager : MonoBehaviour
 					}
 					foreach (Vector2 gd in ligt.GridGroupA)
 					{
-						GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
-						ggi.TileSet = GridInfo.EnumTileset.Grass;
+						GridInfo cell = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
+						cell.TileSet = GridInfo.EnumTileset.Grass;
 					}
 				}
 			}
@@ -221,15 +221,15 @@ public class CirculationManager : MonoBehaviour
 				}
 				foreach (Vector2 gd in ligt.GridGroupB)
 				{
-					GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
+					GridInfo cell = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
 					// Tiles of the group now showing Lights[1] turn Grass, so cars stop there;
 					// the other group's tiles go back to Road.
-					ggi.TileSet = !ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
+					cell.TileSet = !ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
 				}
 				foreach (Vector2 gd in ligt.GridGroupA)
 				{
-					GridInfo ggi = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
-					ggi.TileSet = ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
+					GridInfo cell = accessGamePlay.GridTest(gd.x, gd.y).GetComponent<GridInfo>();
+					cell.TileSet = ligt.LightGroupA ? GridInfo.EnumTileset.Grass : GridInfo.EnumTileset.Road;
 				}
 			}
 		}

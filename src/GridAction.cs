@@ -28,12 +28,12 @@ public class GridAction : MonoBehaviour {
 		{
 			Camera.main.GetComponent<GameplayManager>().SpawnParticle(gameObject,"ParticleSpawn2",Color.blue,new Vector3(0,0,0));
 		}
-		GameObject test = Camera.main.GetComponent<GameplayManager>().GridTest(ObjectGrid.x,ObjectGrid.y);
+		GameObject cell = Camera.main.GetComponent<GameplayManager>().GridTest(ObjectGrid.x,ObjectGrid.y);
 		// An open/close object marks its cell Blocked at start, so pathing treats the cell as
 		// closed until something changes TileSet.
 		if(Action == EnumAction.OpenClose)
 		{
-			test.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Blocked;
+			cell.GetComponent<GridInfo>().TileSet = GridInfo.EnumTileset.Blocked;
 		}
 	}
 

@@ -63,10 +63,10 @@ public class GridManager : MonoBehaviour {
 			{
 				// X is mirrored, so cell 0 reads the right-most column. Each cell is sampled at its
 				// centre.
-				Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-i-1) * stepX + stepX / 2), (int)(c* stepY + stepY / 2));
+				Color pixel = textureBase.texture.GetPixel((int)(((int)GridSize.x-i-1) * stepX + stepX / 2), (int)(c* stepY + stepY / 2));
 
 				// Converts to 0-255 bytes with alpha forced to 255, so only RGB is compared.
-				Color32 transformed = new Color32((byte)(m.r * 255), (byte)(m.g * 255), (byte)(m.b * 255),255);
+				Color32 transformed = new Color32((byte)(pixel.r * 255), (byte)(pixel.g * 255), (byte)(pixel.b * 255),255);
 				bool blocked = false;
 				foreach(Color32 o in Obstacles)
 				{
@@ -108,15 +108,15 @@ public class GridManager : MonoBehaviour {
 		//Spawn Object
 		foreach(SpawnObject spawnObject in ListToSpawn)
 		{
-			foreach(Transform transform in spawnObject.DragParent.transform)
+			foreach(Transform marker in spawnObject.DragParent.transform)
 			{
 				// Every child whose name contains ID_name gets a copy, so a short ID can match
 				// several children.
-				if(transform.name.Contains(spawnObject.ID_name))
+				if(marker.name.Contains(spawnObject.ID_name))
 				{
-					GameObject desiredObject = Instantiate(spawnObject.ObjectInst,transform.transform.position,transform.rotation);
+					GameObject desiredObject = Instantiate(spawnObject.ObjectInst,marker.position,marker.rotation);
 					// Parented with world position kept, so the copy stays at the marker's spot.
-					desiredObject.transform.SetParent(transform.transform,true);
+					desiredObject.transform.SetParent(marker,true);
 					desiredObject.name = spawnObject.ObjectInst.name;
 
 				}

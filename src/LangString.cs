@@ -22,14 +22,14 @@ public class LangString : MonoBehaviour {
         if(StringID == "Text")
             StringID = gameObject.transform.parent.name;
 
-        string StrTmp = StringID;
+        string key = StringID;
 
         // '#' becomes the one-based town number, so towncpt 0 turns "Town#_Level1" into
         // "Town1_Level1". It needs a MainMenu on the main camera.
         if(StringID.Contains("#"))
-            StrTmp = StringID.Replace("#", (Camera.main.GetComponent<MainMenu>().towncpt + 1).ToString());
+            key = StringID.Replace("#", (Camera.main.GetComponent<MainMenu>().towncpt + 1).ToString());
 
-        GetComponent<UnityEngine.UI.Text>().text = Language.GetLevelName(StrTmp);
+        GetComponent<UnityEngine.UI.Text>().text = Language.GetLevelName(key);
     }
 
     void OnEnable()

@@ -567,16 +567,16 @@ public static class Language
         }
 
         // split pour avoir les champs de la ligne
-        string[] strtmp = Dialog[DialogID].Split('>');
+        string[] fields = Dialog[DialogID].Split('>');
 
-        d[0] = strtmp[0]; // persos
-        d[1] = strtmp[1]; // position in
-        d[2] = strtmp[2]; // addhero
+        d[0] = fields[0]; // persos
+        d[1] = fields[1]; // position in
+        d[2] = fields[2]; // addhero
 
         // Example: "Hero>in>2>Oh, hello Boss. /Oh, salut Boss." gives "Hero", "in", "2" and, for
         // LanguageID 0, "Oh, hello Boss. " with its trailing space.
-        string[] addtmp = strtmp[3].Split('/');
-        d[3] = addtmp[LanguageID]; // text
+        string[] texts = fields[3].Split('/');
+        d[3] = texts[LanguageID]; // text
         // Same for every line of a dialog; T1_L1_Dialog gives "10".
         d[4] = Dialog.Length.ToString(); // count
 

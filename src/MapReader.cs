@@ -31,8 +31,8 @@ public static class MapReader {
 	{
 		// Same mirrored-X sampling at the cell's centre as the grid builder, so both read the same
 		// pixels.
-		Color m = textureBase.texture.GetPixel((int)(((int)GridSize.x-x-1) * spaceX + spaceX / 2), (int)(y* spaceY + spaceY / 2));
-		Color32 transformed = new Color32((byte)(m.r * 255), (byte)(m.g * 255), (byte)(m.b * 255),255);
+		Color pixel = textureBase.texture.GetPixel((int)(((int)GridSize.x-x-1) * spaceX + spaceX / 2), (int)(y* spaceY + spaceY / 2));
+		Color32 transformed = new Color32((byte)(pixel.r * 255), (byte)(pixel.g * 255), (byte)(pixel.b * 255),255);
 		return transformed;
 	}
 

@@ -293,54 +293,54 @@ public class Mouvement : MonoBehaviour
     {
         if (this.gameObject.CompareTag("Player"))
         {
-            bool flag = true;
+            bool runRight = true;
             // The yaw is truncated to int, so any other angle or a slight drift falls through,
-            // leaving the player flag true and sprites unchanged.
+            // leaving runRight true and sprites unchanged.
             switch ((int) Camera.main.transform.parent.eulerAngles.y)
             {
                 case 45:
                     if (this.Pos.x > gridPos.x)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.x < gridPos.x)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.y > gridPos.y)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.y < gridPos.y)
-                        flag = true;
+                        runRight = true;
                     break;
                 case 135:
                     if (this.Pos.x > gridPos.x)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.x < gridPos.x)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.y > gridPos.y)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.y < gridPos.y)
-                        flag = true;
+                        runRight = true;
                     break;
                 case 225:
                     if (this.Pos.x > gridPos.x)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.x < gridPos.x)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.y > gridPos.y)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.y < gridPos.y)
-                        flag = false;
+                        runRight = false;
                     break;
                 case 315:
                     if (this.Pos.x > gridPos.x)
-                        flag = false;
+                        runRight = false;
                     else if (this.Pos.x < gridPos.x)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.y > gridPos.y)
-                        flag = true;
+                        runRight = true;
                     else if (this.Pos.y < gridPos.y)
-                        flag = false;
+                        runRight = false;
                     break;
             }
 
-            if (!flag)
+            if (!runRight)
                 this.GetComponent<Animator>().Play("Run_Left");
             else
                 this.GetComponent<Animator>().Play("Run_Right");
@@ -502,8 +502,8 @@ public class Mouvement : MonoBehaviour
     {
         if (this.gameObject.CompareTag("Player"))
             return;
-        GameObject gameObject = this.accesGamePlay.GridTest(this.Pos.x, this.Pos.y);
-        if (gameObject == null || !gameObject.GetComponent<GridInfo>().isAStop)
+        GameObject cell = this.accesGamePlay.GridTest(this.Pos.x, this.Pos.y);
+        if (cell == null || !cell.GetComponent<GridInfo>().isAStop)
             return;
         ++this.FreezeTurn;
     }

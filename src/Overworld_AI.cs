@@ -177,28 +177,28 @@ public class Overworld_AI : MonoBehaviour {
 
 
 
-		List<GameObject> GridPossible2 = new List<GameObject>();
+		List<GameObject> GridAllowed = new List<GameObject>();
 
 		foreach (GameObject gridTest in GridPossible) {
 			if (gridTest != null) {
 				if (MouvementType == EnumMouvement.Free) {
-					GridPossible2.Add(gridTest);
+					GridAllowed.Add(gridTest);
 				} else if (gridTest.GetComponent<GridInfo>().TileSet == GridInfo.EnumTileset.Grass ||
 				           gridTest.GetComponent<GridInfo>().TileSet == GridInfo.EnumTileset.CrossLine ||
 				           gridTest.GetComponent<GridInfo>().TileSet == GridInfo.EnumTileset.SideWalk) {
 
-					GridPossible2.Add(gridTest);
+					GridAllowed.Add(gridTest);
 				}
 
 			}
 		}
 
 		// If boxed in, the agent stays put.
-		if (GridPossible2.Count == 0) {
+		if (GridAllowed.Count == 0) {
 			return;
 		}
 
-		GameObject randomGrid = GridPossible2[Random.Range(0, GridPossible2.Count)];
+		GameObject randomGrid = GridAllowed[Random.Range(0, GridAllowed.Count)];
 		accesMov.MoveTo(randomGrid.transform, true);
 
 	}
@@ -285,13 +285,13 @@ public class Overworld_AI : MonoBehaviour {
 			// off the honk. The player must be on a straight stretch of road to be hit.
 			bool RoadCheck = true;
 			for (int i = 0; i < grid.Count; i++) {
-				GridInfo grid2 = grid [i];
-				if (grid2.TileSet == GridInfo.EnumTileset.Grass || grid2.TileSet == GridInfo.EnumTileset.SideWalk || grid2.TileSet == GridInfo.EnumTileset.CrossLine) {
+				GridInfo cell = grid [i];
+				if (cell.TileSet == GridInfo.EnumTileset.Grass || cell.TileSet == GridInfo.EnumTileset.SideWalk || cell.TileSet == GridInfo.EnumTileset.CrossLine) {
 					RoadCheck = false;
 				}
 
-				if (grid2.OnTheGrid != null) {
-					if (grid2.OnTheGrid.tag == "Player" && grid2.TileSet == GridInfo.EnumTileset.Road) {
+				if (cell.OnTheGrid != null) {
+					if (cell.OnTheGrid.tag == "Player" && cell.TileSet == GridInfo.EnumTileset.Road) {
 
 						if (Type == EnumType.Car && RoadCheck == true) {
 							SoundManager.Play("Beep", this.gameObject);
@@ -310,7 +310,7 @@ public class Overworld_AI : MonoBehaviour {
 					}
 
 
-					if (grid2.TileSet != GridInfo.EnumTileset.Road && grid2.TileSet != GridInfo.EnumTileset.SideWalk && grid2.TileSet != GridInfo.EnumTileset.CrossLine) {
+					if (cell.TileSet != GridInfo.EnumTileset.Road && cell.TileSet != GridInfo.EnumTileset.SideWalk && cell.TileSet != GridInfo.EnumTileset.CrossLine) {
 						goToMove = false;
 					}
 				}

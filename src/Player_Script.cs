@@ -107,12 +107,12 @@ public class Player_Script : MonoBehaviour {
 	public void UpdateStyle () {
 		// Material slots are fixed: 0 hair, 1 skin, 3 shirt, 4 pant. The avatar mesh must keep
 		// that order.
-		Material[] Skin = Avatar.GetComponent<SkinnedMeshRenderer>().materials;
+		Material[] materials = Avatar.GetComponent<SkinnedMeshRenderer>().materials;
 
-		Skin[1].color = currentSkin;
-		Skin[0].color = currentHair;
-		Skin[3].color = currenShirt;
-		Skin[4].color = currentPant;
+		materials[1].color = currentSkin;
+		materials[0].color = currentHair;
+		materials[3].color = currenShirt;
+		materials[4].color = currentPant;
 
 		SaveGear();
 	}

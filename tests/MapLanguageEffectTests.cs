@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class BuildJobTests
+public class MapLanguageEffectTests
 {
     static GridInfo Applied(Color32 color)
     {

@@ -73,10 +73,10 @@ public class Mouvement : MonoBehaviour
         // floating.
         if (accesGamePlay.Grid[(int)gridPosition.x, (int)gridPosition.y].GetComponent<GridInfo>().OnTheGrid != null)
         {
-            bool checkCollectable = false;
+            bool blocked = false;
             if (accesGamePlay.Grid[(int)gridPosition.x, (int) gridPosition.y].GetComponent<GridInfo>().OnTheGrid
                     .GetComponent<Collectable>() == null)
-                checkCollectable = true;
+                blocked = true;
             else
             {
                 // Only the player picks up a collectable; other movers walk onto it without
@@ -89,10 +89,10 @@ public class Mouvement : MonoBehaviour
             // Floating movers pass over anything with a Mouvement, and anything passes under a
             // floater.
             if (accesGamePlay.Grid[(int)gridPosition.x, (int)gridPosition.y].GetComponent<GridInfo>().OnTheGrid.GetComponent<Mouvement>() != null && (this.accesGamePlay.Grid[(int)gridPosition.x, (int)gridPosition.y].GetComponent<GridInfo>().OnTheGrid.GetComponent<Mouvement>().floating || this.floating))
-                checkCollectable = false;
+                blocked = false;
             
-            if (checkCollectable) 
-                return checkCollectable;
+            if (blocked) 
+                return blocked;
         }
         // Blocked tiles stop only ground movers with these tags; UFOs, drones and other tags cross
         // them.

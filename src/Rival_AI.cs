@@ -86,10 +86,10 @@ public class Rival_AI : MonoBehaviour {
 
 		// Follows the parent link of the current cell toward the goal.
 		if (accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>().parent != null) {
-			bool canGo = accesMov.MoveTo(accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>().parent.transform, true);
+			bool refused = accesMov.MoveTo(accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>().parent.transform, true);
 			// MoveTo returns true when the step is refused: the rival then steps to a random open
 			// neighbour and re-searches from its new cell.
-			if (canGo) {
+			if (refused) {
 				List<GridInfo> FreeGrid = findNeighbour(accesGamePlay.GridTest(accesMov.Pos.x,accesMov.Pos.y).GetComponent<GridInfo>());
 				accesMov.MoveTo(FreeGrid[Random.Range(0, FreeGrid.Count)].transform, true);
 				endingPos = accesMov.Pos;

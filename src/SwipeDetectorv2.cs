@@ -61,8 +61,6 @@ public class SwipeDetectorv2 : MonoBehaviour
 			    if (couldBeSwipe)
                 {
 				   
-					float swipeTime = Time.time - startTime;
-					float swipeDist = (new Vector3(0, touch.position.x , 0) - new Vector3(0, startPos.x, 0)).magnitude;
 					// Right swipe passes 0 to Rotate, left swipe passes 1; a zero sign cannot
 					// occur here because x moved over 100 px.
 					float swipeSign = Mathf.Sign(touch.position.x - startPos.x);
